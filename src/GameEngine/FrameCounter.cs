@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameEngine
+{
+    /// <summary>
+    /// Counts frames rendered during the last second by ageing one timestamp per frame.
+    /// </summary>
+    static class FrameCounter
+    {
+        private static List<float> frameList = new List<float>();
+
+        public static int Update(float timeDelta)
+        {
+            int tempint = 0;
+            while (tempint < frameList.Count())
+            {
+                // Each entry accumulates elapsed time; entries older than one second are dropped,
+                // and the index stays put after a removal.
+                if ((frameList[tempint] += timeDelta) > 1.0f)
+                {
+                    frameList.RemoveAt(tempint);
+                }
+                else
+                {
+                    tempint++;
+                }
+            }
+
+            // The current frame is added after ageing so it starts at zero.
+            frameList.Add(0.0f);
+
+            return frameList.Count();
+        }
+
+        public static int GetFPS()
+        {
+            return frameList.Count();
+        }
+    }
+}

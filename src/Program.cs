@@ -1,0 +1,15 @@
+namespace Engine {
+#if WINDOWS || XBOX
+static class Program {
+    /// <summary>
+    /// The main entry point for the application.
+    /// </summary>
+    static void Main(string[] args) {
+        using (var game = new GameClass()) {
+            game.Run();
+        }
+
+    }
+}
+#endif
+}
