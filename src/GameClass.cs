@@ -461,12 +461,6 @@ namespace Engine
         }
     }
 
-    public enum ScreenOrientation
-    {
-        Portrait,
-        Landscape,
-    }
-
     public enum GameState
     {
         /// <summary>

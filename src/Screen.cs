@@ -53,8 +53,8 @@ namespace Engine
             }
 
             // These are static and overwritten on every construction. Width, Height and ScreenSize
-            // change for every caller once a landscape Screen is created.
-            if (orientation == ScreenOrientation.Landscape)
+            // change for every caller once a portrait Screen is created.
+            if (orientation == ScreenOrientation.Portrait)
             {
                 defaultHeight = 800;
                 defaultWidth = 480;

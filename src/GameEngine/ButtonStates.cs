@@ -41,12 +41,6 @@ namespace Engine.GameEngine
         fadingOut,
         fadingIn,
     }
-    enum ParticleState
-    {
-        idle,
-        fadingOut,
-        fadingIn,
-    }
     enum ParticleType
     {
         deathRay,

@@ -6,9 +6,6 @@ using Nuclex.Input;
 
 namespace Engine.GameEngine
 {
-    public enum State { pressed, moved, released, none };
-    public enum DragState { nonActive, drag };
-
     /// <summary>
     /// Merges one gamepad and one keyboard half per player, and tracks a single left-button
     /// press/drag. Update must run once per frame before the IfButtonClicked or Pad*State queries,

@@ -142,8 +142,8 @@ namespace Engine.GameEngine
                 case SpriteState.fadingOut:
                     fadeOutTime -= elapsedTime;
                     // Goes from 1 to 0 over the fade. In the last step fadeOutTime can go below 0,
-                    // which makes ratio negative before the byte cast.
-                    ratio = fadeOutTime / fadeOutTimeMax;
+                    // so the ratio is held at 0 there; a negative one would wrap in the byte cast.
+                    ratio = MathHelper.Max(0, fadeOutTime / fadeOutTimeMax);
                     drawingColor.R = (byte)(color.R * ratio);
                     drawingColor.G = (byte)(color.G * ratio);
                     drawingColor.B = (byte)(color.B * ratio);
