@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -19,11 +20,22 @@ namespace Engine.Tests
         public static readonly TimeSpan Step = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / 60);
         TimeSpan total = TimeSpan.FromSeconds(10);
 
+        /// <summary>
+        /// MonoGame's SDL platform under the game: its run loop, focus and exit flag.
+        /// </summary>
+        public object PlatformObject
+        {
+            get { return typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this); }
+        }
+
         public void Frame(int count = 1)
         {
             for (int i = 0; i < count; i++)
             {
                 total += Step;
+                // The platform's event pump, as its run loop calls it before each tick.
+                object platform = PlatformObject;
+                platform.GetType().GetMethod("SdlRunLoop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(platform, null);
                 GameTime gameTime = new GameTime(total, Step);
                 Update(gameTime);
                 Draw(gameTime);
@@ -48,13 +60,14 @@ namespace Engine.Tests
         }
 
         /// <summary>
-        /// Sets the mouse as the window reports it to Mouse.GetState.
+        /// Moves the X pointer and sets its left button, as a player's mouse does; SDL reads the
+        /// pointer from the X server.
         /// </summary>
         public void Mouse(int x, int y, bool leftPressed)
         {
-            FieldInfo field = typeof(GameWindow).GetField("MouseState", BindingFlags.Instance | BindingFlags.NonPublic);
-            field.SetValue(Window, new MouseState(x, y, 0, leftPressed ? ButtonState.Pressed : ButtonState.Released,
-                ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
+            string button = leftPressed ? "mousedown 1" : "mouseup 1";
+            using (Process xdotool = Process.Start("xdotool", "mousemove " + x + " " + y + " " + button))
+                xdotool.WaitForExit();
         }
 
         public Color PixelAt(int x, int y)
