@@ -16,7 +16,7 @@ namespace Engine.Game
         /// <summary>
         /// Pixels per second at full stick or D-pad.
         /// </summary>
-        public const float MOVE_SPEED = 250f;
+        const float MOVE_SPEED = 250f;
 
         protected int playerId;
         bool isAlive = true;
