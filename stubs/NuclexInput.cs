@@ -23,22 +23,26 @@ namespace Nuclex.Input
     }
 
     /// <summary>
-    /// One pad, read through the state its InputManager took on its last Update.
+    /// One pad, read through the state it took on its InputManager's last Update.
     /// </summary>
     public class ExtendedGamePad
     {
-        InputManager manager;
         int index;
+        GamePadState state;
 
-        public ExtendedGamePad(InputManager manager, int index)
+        public ExtendedGamePad(int index)
         {
-            this.manager = manager;
             this.index = index;
+        }
+
+        internal void Poll()
+        {
+            state = index < GamePad.MaximumGamePadCount ? GamePad.GetState(index) : new GamePadState();
         }
 
         public GamePadState GetState()
         {
-            return manager.States[index];
+            return state;
         }
     }
 
@@ -47,27 +51,21 @@ namespace Nuclex.Input
     /// </summary>
     public class InputManager
     {
-        GamePadState[] states = new GamePadState[8];
         ExtendedGamePad[] gamePads = new ExtendedGamePad[8];
-
-        internal GamePadState[] States
-        {
-            get { return states; }
-        }
 
         public InputManager(GameServiceContainer services, IntPtr windowHandle)
         {
             for (int i = 0; i < gamePads.Length; i++)
             {
-                gamePads[i] = new ExtendedGamePad(this, i);
+                gamePads[i] = new ExtendedGamePad(i);
             }
         }
 
         public void Update()
         {
-            for (int i = 0; i < states.Length; i++)
+            foreach (ExtendedGamePad gamePad in gamePads)
             {
-                states[i] = i < GamePad.MaximumGamePadCount ? GamePad.GetState(i) : new GamePadState();
+                gamePad.Poll();
             }
         }
 
