@@ -88,6 +88,7 @@ namespace Engine.Game
             // shooter in place.
             if (timeSimceLastShot > FREEZE_TIME)//только во время свободного полета
             {
+                inMove = true;
                 base.Update(gameTime, inputControl);
             }
             shotCooldown.InMove = inMove;

@@ -56,7 +56,7 @@ namespace Engine.Game
         }
         public void Draw(SpriteBatch spriteBatch)
         {
-            // The container is drawn gray while moving and white otherwise.
+            // The container is drawn gray while its player may move and white while frozen.
             if (inMove)
                 container.SpriteColor = Color.Gray;
             else

@@ -46,12 +46,12 @@ namespace Engine.Game
         public Color Update(GameTime gameTime)
         {
             currentColorTimer += (float)gameTime.ElapsedGameTime.TotalSeconds;
-            // The fade always takes 1 second; maxTimer is stored but this check does not read it.
-            if (currentColorTimer < 1.0f)
+            // Each fade takes maxTimer seconds, 1 unless the constructor gives another.
+            if (currentColorTimer < maxTimer)
             {
-                // Linear blend: 0.5 s into a fade from red to blue gives the midpoint of the two
-                // colours.
-                Vector3 change = (nextColor.ToVector3() - startColor.ToVector3()) * currentColorTimer;
+                // Linear blend: halfway through a fade from red to blue gives the midpoint of the
+                // two colours.
+                Vector3 change = (nextColor.ToVector3() - startColor.ToVector3()) * (currentColorTimer / maxTimer);
                 currentColor = new Color(startColor.ToVector3() + change);
             }
             else
@@ -101,9 +101,8 @@ namespace Engine.Game
             startPos = pos;
             nextPos = RandomRectangles.RandomPos(GameClass.rnd);
             currentPosTimer = 0;
-            // The first move is given float.MaxValue, so the rectangle barely moves until it is
-            // past that timer; the random 20 to 40 s moves follow only after that.
-            maxPosTimer = float.MaxValue;
+            // Each move takes 20 to 40 seconds, the first one too.
+            maxPosTimer = (float)GameClass.rnd.NextDouble() * 20 + 20;
             currentScaleTimer = 0;
             // Each scale change takes 1 to 5 seconds.
             maxScaleTimer = (float)GameClass.rnd.NextDouble()*4+1;

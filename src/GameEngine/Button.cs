@@ -42,6 +42,7 @@ namespace Engine.GameEngine
             set
             {
                 text = value;
+                textOrigin = OriginInCentre(value, font);
             }
         }
 

@@ -25,8 +25,8 @@ namespace Engine.GameEngine
         private const float ANGLE_FACTOR = 0.1f;
         private const float MAX_SCALE = 10.0f;
         /// <summary>
-        /// With a zero minimum the clamp is only reached after many steps; each step multiplies by
-        /// 0.96 or 1.04.
+        /// The zoom so far is kept between these; each step multiplies it by 0.96 or 1.04, so with
+        /// a zero minimum only the maximum is ever reached.
         /// </summary>
         private const float MIN_SCALE = 0.0f;
         private const float SCALE_FACTOR = 0.04f;
@@ -53,8 +53,8 @@ namespace Engine.GameEngine
             mouseState = Mouse.GetState();
             prevWheelValue = currWheelValue;
             currWheelValue = mouseState.ScrollWheelValue;
-            // Translation keeps accumulating while rotating or zooming, so the next pan step
-            // applies all of it at once.
+            // Translation accumulates every frame; moves made while rotating or zooming are passed
+            // over, so the next pan step does not apply them at once.
             translation += control.Delta;
             if (mouseState.RightButton == ButtonState.Pressed)
             {
@@ -89,30 +89,32 @@ namespace Engine.GameEngine
             }
             else
             {
-                // Applies only the change since the last pan, scaled by the screen scale matrix.
+                // Applies only the change since the last frame, scaled by the screen scale matrix.
                 Vector2 temp = Vector2.Transform(this.translation - this.old, Screen.ScaleMatrix);
-                this.old = this.translation; 
                 
                 this.Transformation *= Matrix.CreateTranslation(temp.X, temp.Y, 0);
                 
                 
             }
+            this.old = this.translation;
         }
 
         private Matrix Scale()
         {
             // This matrix is applied on top of the existing transform, so zoom compounds: two
-            // steps in give 1.04 squared, about 1.082.
+            // steps in give 1.04 squared, about 1.082. The zoom so far is the length of the
+            // transform's first row, which rotation leaves unchanged; the clamp applies to it.
             Matrix Transformation = Matrix.Identity;
             float scale = 1.0f;
+            float zoom = new Vector2(this.Transformation.M11, this.Transformation.M12).Length();
             if (this.prevWheelValue < this.currWheelValue)
             {
-                scale = MathHelper.Clamp((scale += SCALE_FACTOR), MIN_SCALE, MAX_SCALE);
+                scale = MathHelper.Clamp(zoom * (scale += SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
                 scaleCode(scale, ref Transformation);                  
             }
             else if (this.prevWheelValue > this.currWheelValue)
             {
-                scale = MathHelper.Clamp((scale -= SCALE_FACTOR), MIN_SCALE, MAX_SCALE);
+                scale = MathHelper.Clamp(zoom * (scale -= SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
                 scaleCode(scale, ref Transformation);  
             }
             return Transformation;

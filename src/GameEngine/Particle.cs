@@ -177,8 +177,8 @@ namespace Engine.GameEngine
                     fadeOutTime -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                     // The ratio runs from 1 down to 0. All channels, including alpha, are scaled,
                     // which suits premultiplied-alpha blending. For example, at half time a colour
-                    // of 200 becomes 100.
-                    float blacken = fadeOutTime / fadeoutTimeMax;
+                    // of 200 becomes 100. It is held at 0 where the last step passes zero.
+                    float blacken = MathHelper.Max(0, fadeOutTime / fadeoutTimeMax);
                     drawingColor.A = (byte)(color.A * blacken);
                     drawingColor.R = (byte)(color.R * blacken);
                     drawingColor.G = (byte)(color.G * blacken);
@@ -187,13 +187,15 @@ namespace Engine.GameEngine
 
                 case ParticleState.fadingIn:
                     fadeInTime -= (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-                    // This is not clamped. When fadeInTime goes below zero, fadeIn goes above 1
-                    // and the byte cast wraps around.
-                    float fadeIn = 1 - (fadeInTime / fadeInTimeMax);
+                    // Held at 1 where the last step passes zero, so the byte casts cannot wrap;
+                    // the fade then ends.
+                    float fadeIn = MathHelper.Min(1, 1 - (fadeInTime / fadeInTimeMax));
                     drawingColor.A = (byte)(color.A * fadeIn);
                     drawingColor.R = (byte)(color.R * fadeIn);
                     drawingColor.G = (byte)(color.G * fadeIn);
                     drawingColor.B = (byte)(color.B * fadeIn);
+                    if (fadeInTime <= 0)
+                        state = ParticleState.idle;
                     break;
             }
 

@@ -130,7 +130,8 @@ namespace Engine.GameEngine
         {
             for (int i = particles.Count - 1; i >= 0; i--)
             {
-                particles[i].FadeOut(seconds);
+                // Particle.FadeOut counts in milliseconds.
+                particles[i].FadeOut(seconds * 1000);
             }
         }
 

@@ -25,13 +25,14 @@ namespace Engine.GameEngine
         Rectangle sliderRectangle;
         float value;
         int tag;
+        bool isDragged;
         
 
         public delegate void OnSliderValueChanged(object sender, SliderValueChangedArgs e);
         public event OnSliderValueChanged OnValueChanged;
 
         /// <summary>
-        /// Value in the setter is read on a 0 to 100 scale, while Update writes a 0 to 1 fraction.
+        /// A 0 to 1 fraction of the paddle, as Update writes it and the event hands it on.
         /// </summary>
         public float Value
         {
@@ -43,9 +44,9 @@ namespace Engine.GameEngine
             set
             {
                 this.value = value;
-                // The expression inside the inner brackets reduces to paddle.Width, so 50 puts the
+                // The expression inside the inner brackets reduces to paddle.Width, so 0.5 puts the
                 // knob at position.X + half the paddle width.
-                sliderPosition = new Vector2(position.X + ((value/100)*(position.X + paddle.Width - position.X)),position.Y+paddle.Height/2f);
+                sliderPosition = new Vector2(position.X + (value*(position.X + paddle.Width - position.X)),position.Y+paddle.Height/2f);
                 sliderRectangle = new Rectangle((int)(sliderPosition.X - origin.X-paddleOrigin.X), (int)(sliderPosition.Y - origin.Y-paddleOrigin.Y), slider.Width, slider.Height);
             }
         }
@@ -115,17 +116,19 @@ namespace Engine.GameEngine
                 state = SliderStates.idle;
             }
 
-            // A press on the knob takes focus, so dragging keeps working after the pointer leaves
-            // the rectangle.
+            // A press on the knob takes focus and starts a drag, so dragging keeps working after
+            // the pointer leaves the rectangle.
             if (sliderRectangle.Contains((int)control.TransformedPosition.X, (int)control.TransformedPosition.Y) && control.State == State.pressed)
             {
                 state = SliderStates.processed;
                 control.currentButtonTag = tag;
+                isDragged = true;
             }
 
-            // Drag moves follow the pointer's horizontal delta only, and the event fires even when
-            // the clamp left the value unchanged.
-            if(state == SliderStates.processed && control.State == State.moved)
+            // Only a drag that began on the knob moves it, not one elsewhere while this slider
+            // has the focus. Drag moves follow the pointer's horizontal delta only, and the event
+            // fires even when the clamp left the value unchanged.
+            if(isDragged && control.State == State.moved)
             {
                 sliderPosition.X = MathHelper.Clamp(sliderPosition.X += control.Delta.X, position.X, position.X + paddle.Width);
                 sliderRectangle.X = (int)(sliderPosition.X - origin.X - paddleOrigin.X);
@@ -139,9 +142,13 @@ namespace Engine.GameEngine
 
             }
 
-            // Release always returns to idle, including on a slider that had gamepad focus.
+            // Release always returns to idle and ends the drag, including on a slider that had
+            // gamepad focus.
             if(control.State == State.released )
+            {
                 state = SliderStates.idle;
+                isDragged = false;
+            }
 
         }
 

@@ -156,8 +156,9 @@ namespace Engine.GameEngine
                     break;
                 case SpriteState.fadingIn:
                     fadeInTime -= elapsedTime;
-                    // Goes from 0 to 1 over the fade, e.g. halfway through a 2 s fade gives 0.5.
-                    ratio = 1 - fadeInTime / fadeInTimeMax;
+                    // Goes from 0 to 1 over the fade, e.g. halfway through a 2 s fade gives 0.5. It
+                    // is held at 1 where the last step passes zero, as the byte cast would wrap.
+                    ratio = MathHelper.Min(1, 1 - fadeInTime / fadeInTimeMax);
                     drawingColor.R = (byte)(color.R * ratio);
                     drawingColor.G = (byte)(color.G * ratio);
                     drawingColor.B = (byte)(color.B * ratio);

@@ -16,7 +16,7 @@ namespace Engine.GameEngine
 
         private float scale = 1;
         
-        private Matrix translationMatrix;
+        private Matrix translationMatrix = Matrix.Identity;
         private Matrix originMatrix = Matrix.Identity;
         private Matrix scaleMatrix = Matrix.Identity;
         private Matrix rotationMatrix = Matrix.Identity;

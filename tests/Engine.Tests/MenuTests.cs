@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -143,8 +144,15 @@ namespace Engine.Tests
                 Assert.Equal(0.9f, sound.SoundVolume, 3);
                 Assert.Equal(0.9f, sound.SongVolume, 3);
                 Assert.Equal(0.9f, MainGame.maxSongVolume, 3);
+                // A value read back and set again leaves the knob where it was.
+                Slider volume = (Slider)TestGame.Field<List<IUIDrawUpdate>>(game.Field<Options>("options"), "controls")[0];
+                volume.Value = volume.Value;
                 game.Press(Keys.D);
                 Assert.Equal(1f, sound.SoundVolume, 3);
+
+                // A drag away from the knob leaves the focused slider alone.
+                Click(700, 400, 400, 400);
+                Assert.Equal(1f, sound.SongVolume, 3);
 
                 // The volume knob is at 550, 144; dragging it past the left end turns music off.
                 Click(550, 144, 100, 144);

@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Engine.GameEngine;
+using Engine.GameEngine.Sprites;
 using Xunit;
 
 namespace Engine.Tests
@@ -117,6 +118,34 @@ namespace Engine.Tests
                 manager.Update(step);
                 Assert.Equal(x, manager.sourceRectangle.X);
             }
+        }
+
+        [Fact]
+        public void FadesEndAtFullOrNoColourAndAnUnplacedSpriteStillTransforms()
+        {
+            Texture2D square = new Texture2D(game.GraphicsDevice, 10, 10);
+            // Steps of 0.3 s overshoot the end of a 1 s fade.
+            GameTime step = new GameTime(System.TimeSpan.Zero, System.TimeSpan.FromSeconds(0.3));
+            RectangleSprite sprite = new RectangleSprite(square, GameClass.gameScreen, 1, 1);
+            sprite.SpriteTextureManager.AddTexture(1, 1);
+            sprite.Scale = 2;
+            Assert.Equal(new Vector2(10, 10), sprite.Centre);
+
+            sprite.FadeIn(1);
+            for (int i = 0; i < 4; i++)
+                sprite.Update(step, input);
+            Assert.Equal(Color.White, TestGame.Field<Color>(sprite, "drawingColor"));
+            sprite.FadeOut(1);
+            for (int i = 0; i < 4; i++)
+                sprite.Update(step, input);
+            Assert.Equal(Color.Transparent, TestGame.Field<Color>(sprite, "drawingColor"));
+
+            Particle particle = new Particle(square, Vector2.Zero, Vector2.Zero, 10, Color.White,
+                ParticleType.deathRay, Vector2.One, 0);
+            particle.FadeIn(1000);
+            for (int i = 0; i < 4; i++)
+                particle.Update(step);
+            Assert.Equal(Color.White, TestGame.Field<Color>(particle, "drawingColor"));
         }
 
         [Fact]

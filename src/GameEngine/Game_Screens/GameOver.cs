@@ -134,6 +134,7 @@ namespace Engine.GameEngine.Game_Screens
             {
                 if (buttonsActive)
                 {
+                    GameClass.SetEffect(0);
                     GameClass.State = GameState.MainMenu;
                     ResetButtons = true;
                 }

@@ -28,13 +28,13 @@ namespace Engine.GameEngine.Game_Screens
 
             ((Slider)controls[0]).OnValueChanged += new Slider.OnSliderValueChanged(soundVolume_OnValueChanged);
             ((Slider)controls[1]).OnValueChanged += new Slider.OnSliderValueChanged(backColor_OnValueChanged);
-            // With music off the volume slider starts at 0 and otherwise at 100, whatever the
+            // With music off the volume slider starts at 0 and otherwise at 1, whatever the
             // stored volume.
             if (GameClass.GameSoundEngine.IsMusicOn)
-                ((Slider)controls[0]).Value = 1 * 100;
+                ((Slider)controls[0]).Value = 1;
             else
-                ((Slider)controls[0]).Value = 0 * 100;
-            ((Slider)controls[1]).Value = GameClass.BackgroundColor.R * 100/255.0f;
+                ((Slider)controls[0]).Value = 0;
+            ((Slider)controls[1]).Value = GameClass.BackgroundColor.R / 255.0f;
             ((Button)controls[2]).Clicked += new Button.ClickHandler(back_Pressed);
             // The checkbox is added after the button, so it is controls[3] even though its tag is
             // 2, and the Back button keeps tag 3.
