@@ -107,19 +107,19 @@ namespace Engine
 
             // Losing focus mid-game drops into the pause screen. Activation does nothing, so the
             // player has to resume by hand.
-            this.Deactivated += new EventHandler<EventArgs>(Game1_Deactivated);
-            this.Activated += new EventHandler<EventArgs>(Game1_Activated);
+            this.Deactivated += new EventHandler<EventArgs>(GameClass_Deactivated);
+            this.Activated += new EventHandler<EventArgs>(GameClass_Activated);
             State = GameState.StartScreen;
 
             Content.RootDirectory = "Content";
         }
 
-        void Game1_Activated(object sender, EventArgs e)
+        void GameClass_Activated(object sender, EventArgs e)
         {
             
         }
 
-        void Game1_Deactivated(object sender, EventArgs e)
+        void GameClass_Deactivated(object sender, EventArgs e)
         {
             if (State == GameState.Game)
                 State = GameState.Pause;

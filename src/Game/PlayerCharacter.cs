@@ -28,13 +28,13 @@ namespace Engine.Game
         /// </summary>
         static double globalLastShotTime = 0;
         double lastShot;
-        double FREEZE_TIME = 0.4;
+        double freezeTime = 0.4;
         /// <summary>
         /// Static and overwritten by every constructor, so the last player built sets the cooldown
         /// for both.
         /// </summary>
         static float maxCoolDownTime = 2;
-        double timeSimceLastShot;
+        double timeSinceLastShot;
         BulletManager bulletManager;
         /// <summary>
         /// Static list shared by all players; it keeps growing with each new character until
@@ -49,7 +49,7 @@ namespace Engine.Game
         {
             if (GameClass.Mode == GameClass.GameplayMode.FUN)
             {
-                FREEZE_TIME = 0.2f;
+                freezeTime = 0.2f;
                 maxCoolDownTime = 0.5f;
             }
             else
@@ -78,15 +78,15 @@ namespace Engine.Game
         /// <param name="inputControl">Input manager.</param>
         public override void Update(GameTime gameTime,InputControl inputControl)
         {
-            // The effect is cleared only once FREEZE_TIME has passed since the last shot by
+            // The effect is cleared only once freezeTime has passed since the last shot by
             // anyone, so one player's shot keeps it on for both.
-            if (gameTime.TotalGameTime.TotalSeconds - globalLastShotTime > FREEZE_TIME)
+            if (gameTime.TotalGameTime.TotalSeconds - globalLastShotTime > freezeTime)
                 GameClass.SetEffect(0);
-            timeSimceLastShot = gameTime.TotalGameTime.TotalSeconds - lastShot;
+            timeSinceLastShot = gameTime.TotalGameTime.TotalSeconds - lastShot;
             bool inMove = false;
-            // Movement is skipped for FREEZE_TIME after this player's own shot, freezing the
+            // Movement is skipped for freezeTime after this player's own shot, freezing the
             // shooter in place.
-            if (timeSimceLastShot > FREEZE_TIME)//только во время свободного полета
+            if (timeSinceLastShot > freezeTime)//только во время свободного полета
             {
                 inMove = true;
                 base.Update(gameTime, inputControl);
@@ -100,9 +100,9 @@ namespace Engine.Game
                 playerIndex = PlayerIndex.Two;
             // The bar fills as the cooldown runs out; with a 1 s cooldown, 0.25 s after a shot
             // gives 0.25, and the setter clamps anything past 1.
-            shotCooldown.ProgressValue = (float)timeSimceLastShot / maxCoolDownTime;
+            shotCooldown.ProgressValue = (float)timeSinceLastShot / maxCoolDownTime;
             //Shooting mechanics
-            if (timeSimceLastShot > maxCoolDownTime && GameClass.State != GameState.GameOver)
+            if (timeSinceLastShot > maxCoolDownTime && GameClass.State != GameState.GameOver)
             {
                 // Only one shot per update: X, Y, B and A are checked in that order and the first
                 // clicked wins.

@@ -104,20 +104,20 @@ namespace Engine.GameEngine
             // This matrix is applied on top of the existing transform, so zoom compounds: two
             // steps in give 1.04 squared, about 1.082. The zoom so far is the length of the
             // transform's first row, which rotation leaves unchanged; the clamp applies to it.
-            Matrix Transformation = Matrix.Identity;
+            Matrix step = Matrix.Identity;
             float scale = 1.0f;
             float zoom = new Vector2(this.Transformation.M11, this.Transformation.M12).Length();
             if (this.prevWheelValue < this.currWheelValue)
             {
                 scale = MathHelper.Clamp(zoom * (scale += SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
-                scaleCode(scale, ref Transformation);                  
+                scaleCode(scale, ref step);                  
             }
             else if (this.prevWheelValue > this.currWheelValue)
             {
                 scale = MathHelper.Clamp(zoom * (scale -= SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
-                scaleCode(scale, ref Transformation);  
+                scaleCode(scale, ref step);  
             }
-            return Transformation;
+            return step;
         }
 
         private void scaleCode(float scale, ref Matrix output)

@@ -13,18 +13,18 @@ namespace GameEngine
 
         public static int Update(float timeDelta)
         {
-            int tempint = 0;
-            while (tempint < frameList.Count())
+            int index = 0;
+            while (index < frameList.Count())
             {
                 // Each entry accumulates elapsed time; entries older than one second are dropped,
                 // and the index stays put after a removal.
-                if ((frameList[tempint] += timeDelta) > 1.0f)
+                if ((frameList[index] += timeDelta) > 1.0f)
                 {
-                    frameList.RemoveAt(tempint);
+                    frameList.RemoveAt(index);
                 }
                 else
                 {
-                    tempint++;
+                    index++;
                 }
             }
 

@@ -107,7 +107,6 @@ namespace Engine.GameEngine
             get { return position; }
         }
 
-        #region tobes
         /// <summary>
         /// Written and read only by callers; nothing in this class uses it.
         /// </summary>
@@ -232,7 +231,6 @@ namespace Engine.GameEngine
 
             return false;
         }
-        #endregion
 
         /// <summary>
         /// Slots 0-3 are player one's S, D, A, W and slots 4-7 are player two's Down, Right, Left,

@@ -64,11 +64,11 @@ namespace Engine.GameEngine
         /// </summary>
         Vector2 origin;
 
-        TextureManager tm;
+        TextureManager textureManager;
 
         bool isAlive = true;
         float fadeOutTime;
-        float fadeoutTimeMax;
+        float fadeOutTimeMax;
 
         float fadeInTime;
         float fadeInTimeMax;
@@ -105,18 +105,18 @@ namespace Engine.GameEngine
                 case ParticleType.deathRay:
                     rotationSpeed = 0;
                     rotation = angle;
-                    tm = new TextureManager(texture, 1, 1);
-                    tm.AddTexture(1, 1);
+                    textureManager = new TextureManager(texture, 1, 1);
+                    textureManager.AddTexture(1, 1);
                     break;
                 case ParticleType.charDeath:
-                    tm = new TextureManager(texture, 1, 1);
-                    tm.AddTexture(1, 1);
+                    textureManager = new TextureManager(texture, 1, 1);
+                    textureManager.AddTexture(1, 1);
                     break;
             }
 
-            // tm is set only for the deathRay and charDeath types. Any other ParticleType leaves
-            // tm null and throws here.
-            origin = new Vector2(tm.sourceRectangle.Width / 2f, tm.sourceRectangle.Height / 2f);
+            // textureManager is set only for the deathRay and charDeath types. Any other
+            // ParticleType leaves it null and throws here.
+            origin = new Vector2(textureManager.sourceRectangle.Width / 2f, textureManager.sourceRectangle.Height / 2f);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace Engine.GameEngine
         /// <param name="speed"></param>
         /// <param name="lifeSpanInSeconds"></param>
         /// <param name="color"></param>
-        public Particle(Texture2D texture, TextureManager tm, Vector2 position, Vector2 speed,
+        public Particle(Texture2D texture, TextureManager textureManager, Vector2 position, Vector2 speed,
     float lifeSpanInSeconds, Color color, ParticleType type, Vector2 scale, float angle, Vector2 origin)
         {
             this.texture = texture;
@@ -138,7 +138,7 @@ namespace Engine.GameEngine
             this.color = color;
             this.drawingColor = color;
             this.scale = scale;
-            this.tm = tm;
+            this.textureManager = textureManager;
             rotation = angle;
             rotationSpeed = 0;
             this.origin = origin;
@@ -160,7 +160,7 @@ namespace Engine.GameEngine
 
             // The per-frame sprite update happens even though the particles made by ParticleSystem
             // use a single frame.
-            tm.Update(gameTime);
+            textureManager.Update(gameTime);
 
             switch (state)
             {
@@ -169,7 +169,7 @@ namespace Engine.GameEngine
                     // pulses instead of staying dark.
                     if (fadeOutTime <= 0)
                     {
-                        fadeOutTime = fadeoutTimeMax;
+                        fadeOutTime = fadeOutTimeMax;
                     }
 
                     // The fade is counted in milliseconds while the life span is in seconds. That
@@ -178,7 +178,7 @@ namespace Engine.GameEngine
                     // The ratio runs from 1 down to 0. All channels, including alpha, are scaled,
                     // which suits premultiplied-alpha blending. For example, at half time a colour
                     // of 200 becomes 100. It is held at 0 where the last step passes zero.
-                    float blacken = MathHelper.Max(0, fadeOutTime / fadeoutTimeMax);
+                    float blacken = MathHelper.Max(0, fadeOutTime / fadeOutTimeMax);
                     drawingColor.A = (byte)(color.A * blacken);
                     drawingColor.R = (byte)(color.R * blacken);
                     drawingColor.G = (byte)(color.G * blacken);
@@ -206,24 +206,24 @@ namespace Engine.GameEngine
             return isAlive;
         }
 
-        public void FadeOut(float seconds)
+        public void FadeOut(float milliseconds)
         {
-            fadeOutTime = seconds;
-            fadeoutTimeMax = seconds;
+            fadeOutTime = milliseconds;
+            fadeOutTimeMax = milliseconds;
             this.state = ParticleState.fadingOut;
         }
 
-        public void FadeIn(float seconds)
+        public void FadeIn(float milliseconds)
         {
-            fadeInTime = seconds;
-            fadeInTimeMax = seconds;
+            fadeInTime = milliseconds;
+            fadeInTimeMax = milliseconds;
             this.state = ParticleState.fadingIn;
         }
 
         public void Draw(SpriteBatch spriteBatch)
         {
             if (isAlive == true)
-                spriteBatch.Draw(texture, position, tm.sourceRectangle, drawingColor, rotation, origin, scale, SpriteEffects.None, 1);
+                spriteBatch.Draw(texture, position, textureManager.sourceRectangle, drawingColor, rotation, origin, scale, SpriteEffects.None, 1);
         }
     }
 }

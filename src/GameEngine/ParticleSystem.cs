@@ -34,19 +34,19 @@ namespace Engine.GameEngine
         /// <param name="targetPos">The target position of the effect.</param>
         public void DeathRay(Vector2 startPos, Vector2 targetPos, Color color)
         {
-            float roation = 0;
+            float rotation = 0;
             // A ray that is nearly vertical (X gap under 30) is snapped to exactly vertical and
             // rotated by about pi/2. Otherwise it is snapped to horizontal.
             if (Math.Abs(startPos.X - targetPos.X) < 30)
             {
-                roation = 1.57f;
+                rotation = 1.57f;
                 targetPos.X = startPos.X;
             }
             else
                 targetPos.Y = startPos.Y;
 
             // The midpoint is used because the particle is drawn around its centre origin.
-            Vector2 posDiff = (startPos + targetPos) / 2;
+            Vector2 midpoint = (startPos + targetPos) / 2;
 
             // The one-pixel-wide texture is stretched to the beam length. For example, a start at
             // 0 and a target at 200 gives an X scale of 200.
@@ -56,9 +56,9 @@ namespace Engine.GameEngine
             {
                 for (int i = 0; i < 1; i++)
                 {
-                    Particle particle = new Particle(GameClass.Textures["particle"], posDiff
+                    Particle particle = new Particle(GameClass.Textures["particle"], midpoint
                         , Vector2.Zero
-                        , 0.5f, color, ParticleType.deathRay, scale, roation);
+                        , 0.5f, color, ParticleType.deathRay, scale, rotation);
                     // 500 is in milliseconds, which matches the particle's 0.5 s life span.
                     particle.FadeOut(500);
 
@@ -81,8 +81,8 @@ namespace Engine.GameEngine
             {
                 for (int y2 = 0; y2 < pieces.Y; y2++)
                 {
-                    TextureManager tm = new TextureManager(texture, pieces.X, pieces.Y);
-                    tm.AddTexture(x2 + 1, y2 + 1);
+                    TextureManager textureManager = new TextureManager(texture, pieces.X, pieces.Y);
+                    textureManager.AddTexture(x2 + 1, y2 + 1);
 
                     // The integer division gives the top-left corner of each cell. Shifting by
                     // half the texture lines the grid up with a centred sprite.
@@ -94,12 +94,12 @@ namespace Engine.GameEngine
                     // The cell's offset from the texture centre is used both as the draw origin
                     // and, multiplied by 5, as the outward velocity. Cells farther out fly faster,
                     // and the centre cell does not move.
-                    Vector2 orgin = charPos - center;
+                    Vector2 origin = charPos - center;
 
-                    Vector2 speed = orgin * 5;
+                    Vector2 speed = origin * 5;
 
-                    Particle particle = new Particle(texture, tm, pos2
-                        , speed, 1, color, ParticleType.charDeath, new Vector2(1), angle, orgin);
+                    Particle particle = new Particle(texture, textureManager, pos2
+                        , speed, 1, color, ParticleType.charDeath, new Vector2(1), angle, origin);
                     particle.FadeOut(1000);
 
                     particles.Add(particle);
