@@ -71,8 +71,8 @@ namespace Engine
             // For example, a 960x1600 back buffer against the 480x800 design size gives a scale of
             // 2 on both axes. InputControl inverts this matrix to map the mouse back.
             scaleMatrix = Matrix.CreateScale(
-                (float)width / (float)defaultWidth,
-                (float)height / (float)defaultHeight,
+                (float)width / defaultWidth,
+                (float)height / defaultHeight,
                 1f);
         }
 
@@ -83,7 +83,7 @@ namespace Engine
 
         public Vector2 ScreenVector
         {
-            get { return new Vector2((float)width, (float)height); }
+            get { return new Vector2(width, height); }
         }
     }
 }

@@ -116,7 +116,7 @@ namespace Engine.Game
                 }
                 else if (inputControl.IfButtonClicked(playerIndex, Buttons.Y))
                 {
-                    bulletManager.AddBullet(new Bullet(GameClass.Textures["coin"], screen, this, new Vector2(-0, -BULLET_SPEED)));
+                    bulletManager.AddBullet(new Bullet(GameClass.Textures["coin"], screen, this, new Vector2(0, -BULLET_SPEED)));
                     globalLastShotTime = lastShot = gameTime.TotalGameTime.TotalSeconds;
                     GameClass.SetEffect(1);
                 }
@@ -128,7 +128,7 @@ namespace Engine.Game
                 }
                 else if (inputControl.IfButtonClicked(playerIndex, Buttons.A))
                 {
-                    bulletManager.AddBullet(new Bullet(GameClass.Textures["coin"], screen, this, new Vector2(-0, BULLET_SPEED)));
+                    bulletManager.AddBullet(new Bullet(GameClass.Textures["coin"], screen, this, new Vector2(0, BULLET_SPEED)));
                     globalLastShotTime = lastShot = gameTime.TotalGameTime.TotalSeconds;
                     GameClass.SetEffect(1);
                 }

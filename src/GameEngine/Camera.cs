@@ -109,12 +109,12 @@ namespace Engine.GameEngine
             float zoom = new Vector2(this.Transformation.M11, this.Transformation.M12).Length();
             if (this.prevWheelValue < this.currWheelValue)
             {
-                scale = MathHelper.Clamp(zoom * (scale += SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
+                scale = MathHelper.Clamp(zoom * (scale + SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
                 scaleCode(scale, ref step);                  
             }
             else if (this.prevWheelValue > this.currWheelValue)
             {
-                scale = MathHelper.Clamp(zoom * (scale -= SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
+                scale = MathHelper.Clamp(zoom * (scale - SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
                 scaleCode(scale, ref step);  
             }
             return step;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace GameEngine
 {
@@ -14,7 +13,7 @@ namespace GameEngine
         public static int Update(float timeDelta)
         {
             int index = 0;
-            while (index < frameList.Count())
+            while (index < frameList.Count)
             {
                 // Each entry accumulates elapsed time; entries older than one second are dropped,
                 // and the index stays put after a removal.
@@ -31,12 +30,12 @@ namespace GameEngine
             // The current frame is added after ageing so it starts at zero.
             frameList.Add(0.0f);
 
-            return frameList.Count();
+            return frameList.Count;
         }
 
         public static int GetFPS()
         {
-            return frameList.Count();
+            return frameList.Count;
         }
     }
 }

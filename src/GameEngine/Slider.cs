@@ -44,9 +44,8 @@ namespace Engine.GameEngine
             set
             {
                 this.value = value;
-                // The expression inside the inner brackets reduces to paddle.Width, so 0.5 puts the
-                // knob at position.X + half the paddle width.
-                sliderPosition = new Vector2(position.X + (value*(position.X + paddle.Width - position.X)),position.Y+paddle.Height/2f);
+                // 0.5 puts the knob at position.X + half the paddle width.
+                sliderPosition = new Vector2(position.X + value * paddle.Width,position.Y+paddle.Height/2f);
                 sliderRectangle = new Rectangle((int)(sliderPosition.X - origin.X-paddleOrigin.X), (int)(sliderPosition.Y - origin.Y-paddleOrigin.Y), slider.Width, slider.Height);
             }
         }
@@ -99,9 +98,7 @@ namespace Engine.GameEngine
                 if (delta != 0)
                 {
                     GameClass.GameSoundEngine.PlaySoundEffect("MenuSel");
-                    // The += already moves sliderPosition before clamping, and the clamped result
-                    // then overwrites it.
-                    sliderPosition.X = MathHelper.Clamp(sliderPosition.X += delta, position.X, position.X + paddle.Width);
+                    sliderPosition.X = MathHelper.Clamp(sliderPosition.X + delta, position.X, position.X + paddle.Width);
                     sliderRectangle.X = (int)(sliderPosition.X - origin.X - paddleOrigin.X);
 
                     value = ((sliderPosition.X - position.X) / paddle.Width);
@@ -130,7 +127,7 @@ namespace Engine.GameEngine
             // fires even when the clamp left the value unchanged.
             if(isDragged && control.State == State.moved)
             {
-                sliderPosition.X = MathHelper.Clamp(sliderPosition.X += control.Delta.X, position.X, position.X + paddle.Width);
+                sliderPosition.X = MathHelper.Clamp(sliderPosition.X + control.Delta.X, position.X, position.X + paddle.Width);
                 sliderRectangle.X = (int)(sliderPosition.X - origin.X - paddleOrigin.X);
 
                 value = ((sliderPosition.X - position.X) / paddle.Width);

@@ -56,9 +56,7 @@ namespace Engine.GameEngine
             set
             {
                 //make sure that the volume stays between 0 and 1.
-                float tempVolume = MathHelper.Clamp(value, 0, 1);
-                //assigning this shortly after the MathHelper is done so that we don't assign a value that is incorrect
-                this.songVolume = tempVolume;
+                this.songVolume = MathHelper.Clamp(value, 0, 1);
                 //adjusts the mediaplayer volume for the songs
                 MediaPlayer.Volume = this.songVolume;
                 // A volume of zero also turns music off, so PlaySong does nothing until the volume
@@ -83,9 +81,7 @@ namespace Engine.GameEngine
             set
             {
                 //make sure that the volume stays between 0 and 1.
-                float tempVolume = MathHelper.Clamp(value, 0, 1);
-                //assigning this shortly after the MathHelper is done so that we don't assign a value that is incorrect
-                this.soundVolume = tempVolume;
+                this.soundVolume = MathHelper.Clamp(value, 0, 1);
                 //adjusts the master volume for all the sound effects
                 SoundEffect.MasterVolume = this.soundVolume;
                 // A volume of zero turns sound off, and PlaySoundEffect and ResumeSoundEffect then

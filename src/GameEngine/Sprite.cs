@@ -179,9 +179,7 @@ namespace Engine.GameEngine
 
         public void UpdatePositionX(float min, float max)
         {
-            // The compound assignment already writes the unclamped value through the setter; the
-            // outer assignment then stores the clamped one.
-            PositionX = MathHelper.Clamp(PositionX += speedX * elapsedTime, min, max);
+            PositionX = MathHelper.Clamp(PositionX + speedX * elapsedTime, min, max);
         }
 
         public void UpdatePositionX()
@@ -196,7 +194,7 @@ namespace Engine.GameEngine
         }
         public void UpdatePositionY(float min, float max)
         {
-            PositionY = MathHelper.Clamp(PositionY += speedY * elapsedTime, min, max);
+            PositionY = MathHelper.Clamp(PositionY + speedY * elapsedTime, min, max);
         }
 
 

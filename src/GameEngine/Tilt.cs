@@ -70,9 +70,7 @@ namespace Engine.GameEngine
                 // refreshed while the key is down, so the first reading after a pause includes all
                 // movement in between.
                 tiltReading.Y = newMouseState.X - oldMouseState.X;
-                // The subtraction then negation together give new Y minus old Y.
-                tiltReading.X = oldMouseState.Y - newMouseState.Y;
-                tiltReading.X = -tiltReading.X;
+                tiltReading.X = newMouseState.Y - oldMouseState.Y;
                 oldMouseState = newMouseState;
                 // Z is fixed at -1 so the vector never has zero length before normalising.
                 tiltReading.Normalize();
