@@ -192,7 +192,7 @@ namespace Engine.Game
         {
             // Positions stay within 90% of the width and 80% of the height so rectangles start
             // mostly on screen.
-            return new Vector2(GameClass.rnd.Next(0, (int)(Screen.Width * 0.9f)), GameClass.rnd.Next(0, (int)(Screen.Height * 0.8f)));
+            return new Vector2(rnd.Next(0, (int)(Screen.Width * 0.9f)), rnd.Next(0, (int)(Screen.Height * 0.8f)));
         }
     }
 }

@@ -46,8 +46,8 @@ namespace Engine.GameEngine.Game_Screens
 
         void CheckBox_OnValueChanged(object sender, ValueChangedArgs e)
         {
-            // A value of 0 turns dynamic sound on and any other value turns it off.
-            if((int)e.Value==0)
+            // Ticked turns dynamic sound on and any other state turns it off.
+            if(e.Value==CheckBoxState.ticked)
             {
                 GameClass.dynamicSound = true;
             }
