@@ -378,7 +378,6 @@ namespace Engine
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, null, null, null, null, Screen.ScaleMatrix);
 
 
-            // DO ALL DRAWING LOGIC HERE.
             switch (State)
             {
                 case GameState.StartScreen:

@@ -10,11 +10,11 @@ namespace Engine
     }
     public class Screen
     {
-        //Default hight and width
+        //Default height and width
         static int defaultWidth = 800;
         static int defaultHeight = 480;
 
-        //Present hight and width
+        //Present height and width
         int height;
         int width;
 

@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Input; //para usar los controles
+using Microsoft.Xna.Framework.Input; //to use the controls
 using Engine.GameEngine;
 using Engine.GameEngine.Sprites;
 using Engine;
@@ -86,7 +86,7 @@ namespace Engine.Game
             bool inMove = false;
             // Movement is skipped for freezeTime after this player's own shot, freezing the
             // shooter in place.
-            if (timeSinceLastShot > freezeTime)//только во время свободного полета
+            if (timeSinceLastShot > freezeTime)//only during free flight
             {
                 inMove = true;
                 base.Update(gameTime, inputControl);

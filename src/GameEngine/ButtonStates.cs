@@ -1,8 +1,8 @@
 namespace Engine.GameEngine
 {
     /// <summary>
-    /// The values look like an input cycle: pressed, then idle, then processed once handled. This
-    /// is inferred from the names only.
+    /// A Button is drawn pressed or idle; processed marks one armed by a press inside it, which
+    /// clicks on a release still inside.
     /// </summary>
     enum ButtonStates
     {

@@ -1,7 +1,7 @@
 namespace Engine.GameEngine
 {
     /// <summary>
-    /// Disposable looks like the state after fading out, which is inferred from the name alone.
+    /// Disposable follows the last phase; Update then returns false so the owner drops the string.
     /// </summary>
     public enum GameStringState
     {

@@ -14,7 +14,7 @@ namespace Engine.GameEngine
     public class InputControl
     {
         /// <summary>
-        /// Tells if any of these controller is pugged out
+        /// Tells if any of these controllers is unplugged
         /// </summary>
         public static bool IsControllerUnplugged
         {
@@ -46,7 +46,7 @@ namespace Engine.GameEngine
         DragState dragState;
 
         /// <summary>
-        /// The mouse positions:s difference since the last frame. 
+        /// The mouse position's difference since the last frame. 
         /// </summary>
         Vector2 delta;
         Vector2 deltaX;
@@ -62,7 +62,7 @@ namespace Engine.GameEngine
         }
 
         /// <summary>
-        /// The mouse positions:s difference since the last frame. 
+        /// The mouse position's difference since the last frame. 
         /// </summary>
         public Vector2 Delta
         {
