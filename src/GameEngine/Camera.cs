@@ -110,17 +110,17 @@ namespace Engine.GameEngine
             if (this.prevWheelValue < this.currWheelValue)
             {
                 scale = MathHelper.Clamp(zoom * (scale + SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
-                scaleCode(scale, ref step);                  
+                ScaleAboutMouse(scale, ref step);                  
             }
             else if (this.prevWheelValue > this.currWheelValue)
             {
                 scale = MathHelper.Clamp(zoom * (scale - SCALE_FACTOR), MIN_SCALE, MAX_SCALE) / zoom;
-                scaleCode(scale, ref step);  
+                ScaleAboutMouse(scale, ref step);  
             }
             return step;
         }
 
-        private void scaleCode(float scale, ref Matrix output)
+        private void ScaleAboutMouse(float scale, ref Matrix output)
         {
             output = output * Matrix.CreateTranslation(-mouseState.X, -mouseState.Y, 0);
             output = output * Matrix.CreateScale(scale, scale, 1);

@@ -15,7 +15,7 @@ namespace Engine.GameEngine
     /// </summary>
     class CheckBox : IUIDrawUpdate
     {
-        Texture2D ticked, unticked, processed;
+        Texture2D ticked, unticked, selectedTexture;
         Vector2 position;
         SpriteFont font;
         CheckBoxState state, buffer;
@@ -30,7 +30,7 @@ namespace Engine.GameEngine
         {
             this.ticked = GameClass.Textures[ticked];
             this.unticked = GameClass.Textures[unticked];
-            this.processed = GameClass.Textures[selected];
+            this.selectedTexture = GameClass.Textures[selected];
             this.position = position;
             this.text = text;
             this.font = font;
@@ -127,7 +127,7 @@ namespace Engine.GameEngine
         {
             if (selected)
             {
-                spriteBatch.Draw(processed,position,Color.White);
+                spriteBatch.Draw(selectedTexture,position,Color.White);
             }
             else
                 spriteBatch.Draw(unticked, position, Color.White);
